@@ -61,10 +61,9 @@ namespace GeneralLib
 
             try
             {
-                // This CLSID starts an Excel.Application COM server. If Excel is missing the error
-                // is logged and app stays null, so any later call fails.
-                app = (Excel.Application)Activator.CreateInstance(
-                    Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                // Starts the Excel application. If Excel is missing the error is logged and app
+                // stays null, so any later call fails.
+                app = new Excel.Application();
             }
             catch (Exception ex)
             {

@@ -14,6 +14,7 @@ namespace NetMeetClient
         [STAThread]
         static void Main()
         {            
+            if (CheckIsRun("NetMeetClient")) return;
             Application.EnableVisualStyles();
             // Turns off cross-thread checks, which network callbacks rely on when they touch forms
             // directly.
