@@ -317,13 +317,13 @@ namespace NetMeetClient
             Dictionary<String, String> dicText = new Dictionary<string, string>();
             int itemCount = 0;
             if (DicVotePar.ContainsKey("ItemCount")) itemCount = DicVotePar["ItemCount"].Convert().ToInt;
-            // Options are lettered from 65 up: ItemCount 3 gives A, B and C, each labelled "1/A"
-            // and so on.
+            // Options are lettered from 65 up: ItemCount 3 gives A, B and C, labelled "1/A",
+            // "2/B" and "3/C".
             for (int i = 1; i <= itemCount; i++)
             {
                 String key = Convert.ToChar(64 + i) + "";
                 dic.Add(key, 0);
-                dicText.Add( key, 1 + "/" + key);
+                dicText.Add( key, i + "/" + key);
             }
 
             if (VoteClient.IsAvalibeForm(FmMeetMain))
