@@ -88,7 +88,13 @@ async Task Serve(HttpListenerContext context)
         while (socket.State == WebSocketState.Open)
         {
             WebSocketReceiveResult result = await socket.ReceiveAsync(buffer, CancellationToken.None);
-            if (result.MessageType == WebSocketMessageType.Close) break;
+            if (result.MessageType == WebSocketMessageType.Close)
+            {
+                await gate.WaitAsync();
+                try { await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None); }
+                finally { gate.Release(); }
+                break;
+            }
             message.Write(buffer, 0, result.Count);
             if (!result.EndOfMessage) continue;
             string text = Encoding.UTF8.GetString(message.ToArray());

@@ -94,16 +94,22 @@ namespace ToolKitArsSev
             }
         }
 
+        /// <summary>
+        /// The next pipe instance waits before the served one is closed, so that the pipe's socket
+        /// stays open and a client that connects in between is not refused.
+        /// </summary>
         public void Serve(String pipeName)
         {
+            NamedPipeServerStream next = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
             while (true)
             {
                 bool exit = false;
                 try
                 {
-                    using (NamedPipeServerStream pipe = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances))
+                    using (NamedPipeServerStream pipe = next)
                     {
                         pipe.WaitForConnection();
+                        next = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
                         String request = new StreamReader(pipe, Encoding.UTF8).ReadLine();
                         if (request == null) continue;
                         StreamWriter writer = new StreamWriter(pipe, new UTF8Encoding(false));

@@ -141,11 +141,14 @@ namespace NetMeetClient.Tests
 
         private void Serve()
         {
+            // The next instance waits before the served one closes, so the pipe stays open.
+            var next = new NamedPipeServerStream("ToolKitArsSev", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
             while (!mStop)
             {
-                using (var pipe = new NamedPipeServerStream("ToolKitArsSev", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances))
+                using (var pipe = next)
                 {
                     pipe.WaitForConnection();
+                    next = new NamedPipeServerStream("ToolKitArsSev", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
                     string request = new StreamReader(pipe).ReadLine();
                     Requests.Enqueue(request);
                     var reply = new JObject { ["BaseConnectOkIDs"] = "1" };
@@ -157,6 +160,7 @@ namespace NetMeetClient.Tests
                     writer.Flush();
                 }
             }
+            next.Dispose();
         }
 
         public void Dispose()
