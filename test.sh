@@ -5,7 +5,8 @@ set -u
 cd "$(dirname "$0")"
 dotnet build NetMeetClient.sln -nologo -v q || exit 1
 export MONO_IOMAP=all
-runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//')
+runner="${packages%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 log=$(mktemp)
 xvfb-run -a mono "$runner" tests/NetMeetClient.Tests/bin/Debug/net48/NetMeetClient.Tests.dll -noshadow -parallel none 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}

@@ -15,7 +15,7 @@ namespace ProService
         /// <summary>
         /// A request fails after this many milliseconds when nothing listens on the pipe.
         /// </summary>
-        public static int ConnectTimeout = 100;
+        private const int ConnectTimeout = 100;
 
         private String mName;
 

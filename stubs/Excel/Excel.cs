@@ -71,7 +71,7 @@ namespace Microsoft.Office.Interop.Excel
         public bool FreezePanes { get; set; }
     }
 
-    public class Workbooks : IEnumerable
+    public class Workbooks
     {
         private readonly List<Workbook> mBooks = new List<Workbook>();
         private readonly Application mApp;
@@ -105,7 +105,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public void Close() { mBooks.Clear(); }
         internal void Remove(Workbook book) { mBooks.Remove(book); }
-        public IEnumerator GetEnumerator() { return mBooks.GetEnumerator(); }
     }
 
     public class Workbook
