@@ -69,12 +69,9 @@ namespace NetLib
 
         private void Raise(WebSocket socket, Action action)
         {
-            if (mContext == null)
-            {
-                if (socket == mSocket) action();
-                return;
-            }
-            mContext.Post(state => { if (socket == mSocket) action(); }, null);
+            SendOrPostCallback call = state => { if (socket == mSocket) action(); };
+            if (mContext == null) call(null);
+            else mContext.Post(call, null);
         }
     }
 }

@@ -13,6 +13,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using ProService;
 
 namespace ToolKitArsSev
 {
@@ -130,18 +131,15 @@ namespace ToolKitArsSev
             }
         }
 
-        private static bool TellRunning(String request)
+        /// <summary>True when a tool kit already answers on the pipe; it is handed the request.</summary>
+        private static bool TellRunning(bool show)
         {
+            Param pa = new Param();
+            if (show) pa.Pa["ShowToolKit"] = "";
             try
             {
-                using (NamedPipeClientStream pipe = new NamedPipeClientStream(".", "ToolKitArsSev", PipeDirection.InOut))
-                {
-                    pipe.Connect(200);
-                    StreamWriter writer = new StreamWriter(pipe, new UTF8Encoding(false));
-                    writer.WriteLine(request);
-                    writer.Flush();
-                    return new StreamReader(pipe, Encoding.UTF8).ReadLine() != null;
-                }
+                MyService.GetService("ToolKitArsSev").Request(pa);
+                return true;
             }
             catch (Exception)
             {
@@ -156,7 +154,7 @@ namespace ToolKitArsSev
             bool show = Array.IndexOf(args, "RunBack") < 0 || Array.IndexOf(args, "Show") >= 0;
             // One tool kit owns the base station: under Mono the client cannot find a running one
             // by its process name, so a second start hands its Show on to the first and ends.
-            if (TellRunning(show ? "{\"ShowToolKit\":\"\"}" : "{}")) return;
+            if (TellRunning(show)) return;
             Application.EnableVisualStyles();
             FrmToolKit form = new FrmToolKit();
             IntPtr handle = form.Handle;
