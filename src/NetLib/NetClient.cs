@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using WebSocket4Net;
 
 namespace NetLib
 {
     /// <summary>
     /// WebSocket client to the meeting server. The client data go out as handshake header items.
-    /// Events are raised on the thread that called Open when it has a synchronization context
-    /// (the UI thread), so handlers may touch forms.
+    /// Events are raised on the socket's thread.
     /// </summary>
     public class NetClient
     {
@@ -27,7 +25,6 @@ namespace NetLib
         private WebSocket mSocket = null;
         private String mUri = "";
         private List<KeyValuePair<String, String>> mClientData = null;
-        private SynchronizationContext mContext = null;
 
         public void Setup(String ip, int port, List<KeyValuePair<String, String>> clientData)
         {
@@ -39,7 +36,6 @@ namespace NetLib
         {
             // A socket left from an earlier logon is dropped without raising its events.
             Drop();
-            mContext = SynchronizationContext.Current;
             WebSocket socket = new WebSocket(mUri, "", null, mClientData);
             socket.Opened += (s, e) => Raise(socket, () => { if (SessionConnected != null) SessionConnected(); });
             socket.Closed += (s, e) => Raise(socket, () => { if (SessionClosed != null) SessionClosed(); });
@@ -69,9 +65,7 @@ namespace NetLib
 
         private void Raise(WebSocket socket, Action action)
         {
-            SendOrPostCallback call = state => { if (socket == mSocket) action(); };
-            if (mContext == null) call(null);
-            else mContext.Post(call, null);
+            if (socket == mSocket) action();
         }
     }
 }
