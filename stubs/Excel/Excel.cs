@@ -160,10 +160,10 @@ namespace Microsoft.Office.Interop.Excel
             foreach (Worksheet sheet in Worksheets)
             {
                 ISheet to = target.CreateSheet(sheet.Name);
-                foreach (KeyValuePair<long, object> pair in sheet.CellValues)
+                foreach (KeyValuePair<(int Row, int Column), object> pair in sheet.CellValues)
                 {
-                    int r = (int)(pair.Key >> 20) - 1, c = (int)(pair.Key & 0xFFFFF) - 1;
-                    ICell cell = (to.GetRow(r) ?? to.CreateRow(r)).CreateCell(c);
+                    int r = pair.Key.Row - 1;
+                    ICell cell = (to.GetRow(r) ?? to.CreateRow(r)).CreateCell(pair.Key.Column - 1);
                     if (pair.Value is double) cell.SetCellValue((double)pair.Value);
                     else if (pair.Value is bool) cell.SetCellValue((bool)pair.Value);
                     else cell.SetCellValue(Convert.ToString(pair.Value));
@@ -227,7 +227,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Worksheet
     {
-        internal readonly Dictionary<long, object> CellValues = new Dictionary<long, object>();
+        internal readonly Dictionary<(int Row, int Column), object> CellValues = new Dictionary<(int Row, int Column), object>();
 
         internal Worksheet(Application app)
         {
@@ -250,9 +250,8 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (CellValues.Count == 0) return new Range(this, 1, 1, 1, 1);
                 int r1 = int.MaxValue, c1 = int.MaxValue, r2 = 0, c2 = 0;
-                foreach (long key in CellValues.Keys)
+                foreach ((int r, int c) in CellValues.Keys)
                 {
-                    int r = (int)(key >> 20), c = (int)(key & 0xFFFFF);
                     r1 = Math.Min(r1, r); c1 = Math.Min(c1, c); r2 = Math.Max(r2, r); c2 = Math.Max(c2, c);
                 }
                 return new Range(this, r1, c1, r2, c2);
@@ -262,15 +261,14 @@ namespace Microsoft.Office.Interop.Excel
         internal object GetCell(int row, int col)
         {
             object value;
-            CellValues.TryGetValue(((long)row << 20) | (uint)col, out value);
+            CellValues.TryGetValue((row, col), out value);
             return value;
         }
 
         internal void SetCell(int row, int col, object value)
         {
-            long key = ((long)row << 20) | (uint)col;
-            if (value == null || value as string == "") CellValues.Remove(key);
-            else CellValues[key] = value;
+            if (value == null || value as string == "") CellValues.Remove((row, col));
+            else CellValues[(row, col)] = value;
         }
     }
 
