@@ -138,11 +138,10 @@ namespace GeneralLib
 
         public static string Round45String(double val, int digits)
         {
-            string point = ".";
+            // ToString writes the current culture's separator, so that is the point looked for.
+            string point = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             digits = Math.Abs(digits);
             string str = ConvertOper.Round45(val, digits).ToString();
-            // Searches for "." only, so on cultures using another separator no point is found and
-            // one more is appended.
             int indexPoint = str.LastIndexOf(point);
             if (indexPoint < 0)
                 if (digits > 0)
@@ -175,13 +174,13 @@ namespace GeneralLib
         /// </summary>
         public static int TimeToSecond(string timeValue)
         {
-            // A bare number counts minutes, e.g. "75" becomes "01:15".
+            // A bare number counts minutes, e.g. "75" becomes "75:00".
             if (timeValue.IndexOf(":") == -1)
             {
                 int time = ConvertOper.Convert(timeValue).ToInt;
-                string h = (time / 60).ToString().PadLeft(2, '0');
-                string m = (time % 60).ToString().PadLeft(2, '0');
-                timeValue = h + ":" + m; 
+                string m = time.ToString().PadLeft(2, '0');
+                string s = "00";
+                timeValue = m + ":" + s; 
             }
             string[] values = timeValue.Split(':');
             int second = ConvertOper.Convert(values[1]).ToInt;

@@ -49,6 +49,10 @@ namespace GeneralLib
         /// 保存原始CultureInfo
         /// </summary>
         private System.Globalization.CultureInfo originalCultureInfo = null;
+        /// <summary>
+        /// 改了Culture的线程
+        /// </summary>
+        private System.Threading.Thread cultureThread = null;
 
 
         /// <summary>
@@ -76,8 +80,8 @@ namespace GeneralLib
         /// </summary>
         ~ExcelOper()
         {
-            // The finalizer runs on the finalizer thread, so this sets the culture of that thread,
-            // not of the thread that was changed in the constructor.
+            // The finalizer runs on the finalizer thread, so this leaves that thread as it is; the
+            // changed thread gets its culture back in CloseExcel, SaveExcel and ShowExcel(true).
             RestoreCurrentCulture();
         }
 
@@ -92,6 +96,7 @@ namespace GeneralLib
             // The culture is changed on the calling thread only, so all calls on this object
             // should come from the thread that created it.
             originalCultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
+            cultureThread = System.Threading.Thread.CurrentThread;
             // change current Culture
             System.Threading.Thread.CurrentThread.CurrentCulture
                 = new System.Globalization.CultureInfo("en-US");
@@ -100,6 +105,7 @@ namespace GeneralLib
         //恢复当前系统Culture
         private void RestoreCurrentCulture()
         {
+            if (cultureThread != System.Threading.Thread.CurrentThread) return;
             System.Threading.Thread.CurrentThread.CurrentCulture = originalCultureInfo;
         }
 
@@ -289,6 +295,7 @@ namespace GeneralLib
             wb = null;
             wbs = null;
             app = null;
+            RestoreCurrentCulture();
         }
 
 
@@ -342,6 +349,7 @@ namespace GeneralLib
             wb = null;
             wbs = null;
             app = null;
+            RestoreCurrentCulture();
         }
         /// <summary>
         /// 等待指定毫秒，直到Excel程序完全退出
@@ -382,6 +390,7 @@ namespace GeneralLib
             {
                 SystemLog.WriterLog(ex, "");
             }
+            RestoreCurrentCulture();
         }
 
 
@@ -475,10 +484,16 @@ namespace GeneralLib
             try
             {
                 Excel.Worksheet oSheet = GetSheetByNum(sheetNum);
-                Object[,] varr = (Object[,])oSheet.UsedRange.Value2;
-                // A sheet with nothing in it yields null, and the method then returns null rather
-                // than an empty array. A single used cell returns a scalar, so the cast above
-                // throws and the catch also returns null.
+                Object value2 = oSheet.UsedRange.Value2;
+                // A single used cell returns a scalar, which is put in a one-cell array based at 1
+                // as Value2's arrays are. A sheet with nothing in it yields null, and the method
+                // then returns null rather than an empty array.
+                Object[,] varr = value2 as Object[,];
+                if (varr == null && value2 != null)
+                {
+                    varr = (Object[,])Array.CreateInstance(typeof(Object), new[] { 1, 1 }, new[] { 1, 1 });
+                    varr[1, 1] = value2;
+                }
                 if (varr != null)
                 {
                     int iLoX = varr.GetLowerBound(0);
@@ -533,9 +548,8 @@ namespace GeneralLib
 
         static public void SetRangeTextColor(Excel.Range oRange, System.Drawing.Color color)
         {
-            // No channel swap here, unlike SetRangeColor and SetRangeFontColor, so a Color with
-            // different red and blue values appears in Excel with those two channels exchanged.
-            oRange.Font.Color = color.ToArgb();
+            // Same red/blue swap as SetRangeFontColor, to the BGR layout Excel expects.
+            oRange.Font.Color = System.Drawing.Color.FromArgb(color.B, color.G, color.R).ToArgb();
         }
 
         static public void SetRangeTextFont(Excel.Range oRange, string fontName = "", bool fontBold = false)
@@ -873,10 +887,17 @@ namespace GeneralLib
         {
             string[] dataArray = null;
 
-            // GetSheetByName returns null for an unknown name, so an unknown sheetName makes the
-            // next line throw; this method has no catch.
+            // GetSheetByName returns null for an unknown name, and then null is returned.
             var oSheet = GetSheetByName(sheetName);
-            Object[,] varr = (Object[,])oSheet.UsedRange.Value2;
+            if (oSheet == null) return dataArray;
+            Object value2 = oSheet.UsedRange.Value2;
+            // A single used cell returns a scalar, put in a one-cell array as in ImportToSheetBySheetNum.
+            Object[,] varr = value2 as Object[,];
+            if (varr == null && value2 != null)
+            {
+                varr = (Object[,])Array.CreateInstance(typeof(Object), new[] { 1, 1 }, new[] { 1, 1 });
+                varr[1, 1] = value2;
+            }
             if (varr != null)
             {
                 int iLoX = varr.GetLowerBound(0);
@@ -935,9 +956,8 @@ namespace GeneralLib
             try
             {
                 Excel.Worksheet oSheet = GetSheetByNum(sheetNum);
-                // Unlike the string overload, the name is always assigned, so a null or empty
-                // sheetName makes this throw and return false.
-                oSheet.Name = sheetName;
+                // As in the string overload, a null or empty sheetName keeps the sheet's name.
+                if (!string.IsNullOrEmpty(sheetName)) oSheet.Name = sheetName;
                 int iSizeX = dataArray.GetUpperBound(0);
                 int iSizeY = dataArray.GetUpperBound(1);
                 oSheet.Range[oSheet.Cells[x, y], oSheet.Cells[iSizeX + x, iSizeY + y]].Value2 = dataArray;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using GeneralLib;
 using NPOI.HSSF.UserModel;
@@ -33,10 +35,14 @@ namespace NetMeetClient.Tests
             }
             using (var file = File.Create(path)) book.Write(file);
 
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             var oper = new ExcelOper();
             Assert.True(oper.OpenExcel(path));
             string[,] grid = oper.ImportToSheetBySheetNum(1);
             oper.CloseExcel();
+            Assert.Equal("de-DE", Thread.CurrentThread.CurrentCulture.Name);
+            Thread.CurrentThread.CurrentCulture = culture;
 
             Assert.Equal(4, grid.GetLength(0));
             Assert.Equal(2, grid.GetLength(1));
