@@ -20,16 +20,17 @@ namespace NetMeetClient
             float fs = 9F;
             lblFont.Font = new Font(lblFont.Font.Name, fs, lblFont.Font.Style);
             // Growing first and then shrinking ends on the largest step whose width does not
-            // exceed wMax, e.g. 9, 9.75, 10.5 overshoot, then back to 9.75.
+            // exceed wMax, e.g. 9, 9.75, 10.5 overshoot, then back to 9.75; shrinking stops at
+            // 0.75 pt. Each font replaced in the loops is one made here and is disposed.
             while (lblFont.Width < wMax)
             {
                 fs += 0.75F;
-                lblFont.Font = new Font(lblFont.Font.Name, fs, lblFont.Font.Style);
+                using (lblFont.Font) lblFont.Font = new Font(lblFont.Font.Name, fs, lblFont.Font.Style);
             }
-            while (lblFont.Width > wMax)
+            while (lblFont.Width > wMax && fs > 0.75F)
             {
                 fs -= 0.75F;
-                lblFont.Font = new Font(lblFont.Font.Name, fs, lblFont.Font.Style);
+                using (lblFont.Font) lblFont.Font = new Font(lblFont.Font.Name, fs, lblFont.Font.Style);
             }
            // A fresh Font is returned so the caller does not share the label's instance.
            return new Font(lblFont.Font.Name, lblFont.Font.Size, lblFont.Font.Style);
@@ -83,7 +84,8 @@ namespace NetMeetClient
                 area.Area3DStyle.Inclination = 25;            //设置X方向旋转角度 
                 // The Y maximum is raised so that the tallest column leaves hX + hV pixels of
                 // headroom for its labels. With PY 300, hX 20, hV 20, max 50: 50 * 300/260 ≈ 57.7.
-                area.AxisY.Maximum = lstValue.Max() * ((double)PY / (PY - hX - hV)); //获取绘图区域的PY坐标比例
+                // A plot no taller than the labels gets no headroom.
+                area.AxisY.Maximum = lstValue.Max() * (PY > hX + hV ? (double)PY / (PY - hX - hV) : 1); //获取绘图区域的PY坐标比例
                 cha.ChartAreas.Add(area);
 
                 series = new Series("Series1");
@@ -168,7 +170,7 @@ namespace NetMeetClient
             for (int index = 0; index < cha.ChartAreas.Count; index++)
             {
                 int SubLen = 0;  
-                // When the columns run out, SubLen can become zero or below for the later areas.
+                // When the columns run out, SubLen is zero for the later areas, which stay empty.
                 if((StartIndex + cntCol) <= cntValue)  SubLen = cntCol;
                 else SubLen = cntValue - StartIndex;
 
@@ -181,7 +183,7 @@ namespace NetMeetClient
                 cha.ChartAreas[index].AxisY.Maximum = maxVal * 1.2;
                 cha.Series[index].Points.DataBindY(dblValue);
 
-                StartIndex += cntCol;
+                StartIndex = Math.Min(StartIndex + cntCol, cntValue);
                 // Set color of specific points
                 for (int i = 0; i < cha.Series[index].Points.Count; i++)
                 {

@@ -25,11 +25,9 @@ namespace NetMeetClient
 
         public void ShowMsg(string msg)
         {
-            // Invoke shows the message on the form's UI thread so ShowMsg can be called from
-            // another thread, but the cursor and button are set after it on the calling thread.
+            // Invoke shows the message and then resets the cursor and button on the form's UI
+            // thread, so ShowMsg can be called from another thread.
             Invoke(new MessageBoxShow(MessageBoxShow_F),msg); 
-            this.Cursor = Cursors.Default;
-            btnLogon.Enabled = true;
         }
 
         private delegate void MessageBoxShow(string msg);
@@ -37,6 +35,8 @@ namespace NetMeetClient
         void MessageBoxShow_F(string msg)
         {
             MessageBox.Show(msg);
+            this.Cursor = Cursors.Default;
+            btnLogon.Enabled = true;
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace NetMeetClient
             }
             catch(Exception ex)
             {
-                   MessageBox.Show(string.Concat(ex));
+                   ShowMsg(string.Concat(ex));
             }
         }
         

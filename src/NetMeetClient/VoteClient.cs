@@ -196,8 +196,9 @@ namespace NetMeetClient
                 }
             }
 
-            // Each answer goes through the main form, which also stores it in DicVoteData.
-            if(rpa.ContainsKey("SendVoteAck"))
+            // Each answer goes through the main form, which also stores it in DicVoteData; with no
+            // main form the answer is not shown.
+            if(rpa.ContainsKey("SendVoteAck") && IsAvalibeForm(FmMeetMain))
             {
                 Dictionary<String, Object> pa = new Dictionary<string, object>();
                 pa.Add("KeyID", rpa["KeyID"]);
@@ -241,6 +242,8 @@ namespace NetMeetClient
             // header.
             String[,] vs = oper.ImportToSheetBySheetNum(1);
             oper.CloseExcel();
+            // An empty sheet, or a file that cannot be read, gives no grid and nothing is imported.
+            if (vs == null) return iCnt;
             int iRows = vs.GetLength(0);
             int ICols = vs.GetLength(1);
 

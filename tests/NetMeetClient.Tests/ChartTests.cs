@@ -41,6 +41,19 @@ namespace NetMeetClient.Tests
         }
 
         [Fact]
+        public void ChartValues_SplitOverAreas_LeaveTheAreasPastTheValuesEmpty()
+        {
+            var chart = new Chart();
+            for (int i = 0; i < 4; i++)
+            {
+                chart.ChartAreas.Add(new ChartArea("Area" + i));
+                chart.Series.Add(new Series("Series" + i));
+            }
+            ChartOper.SetChartValue(chart, new List<double> { 1, 2, 3, 4, 5 });
+            Assert.Equal(new[] { 2, 2, 1, 0 }, chart.Series.Select(s => s.Points.Count));
+        }
+
+        [Fact]
         public void ChartWindow_WithNoOptions_IsEmpty()
         {
             SetVote(0);

@@ -162,5 +162,36 @@ namespace NetMeetClient.Tests
             }
             Assert.Equal(-1, Logon(Their.FreePort(), "pw"));
         }
+
+        [Fact]
+        public void LogonErrors_ShowTheirMessage_AndLeaveLogonUsable()
+        {
+            VoteClient.ClientInit();
+            FrmLogon logon = Ui.Call(() => { var form = new FrmLogon(); form.Show(); return form; });
+            Button button = Their.Field<Button>(logon, "btnLogon");
+            Ui.Call(() => Their.Field<TextBox>(logon, "txtIP").Text = "no such host");
+            Ui.Post(() => logon.Logon());
+            CloseMessage("UriFormatException");
+            Assert.True(Ui.Call(() => button.Enabled && logon.Cursor == Cursors.Default));
+
+            // From the socket's thread, as the server's refusal comes, with the cross-thread check on.
+            Ui.Call(() => { button.Enabled = false; Control.CheckForIllegalCrossThreadCalls = true; });
+            Exception error = null;
+            var socketThread = new System.Threading.Thread(() => { try { logon.ShowMsg("Wrong password"); } catch (Exception e) { error = e; } });
+            socketThread.Start();
+            CloseMessage("Wrong password");
+            socketThread.Join();
+            Ui.Call(() => { Control.CheckForIllegalCrossThreadCalls = false; logon.Close(); });
+            Assert.Null(error);
+            Assert.True(button.Enabled);
+        }
+
+        /// <summary>Closes the message box showing text (Mono's message box keeps it in msgbox_text).</summary>
+        private static void CloseMessage(string text)
+        {
+            Func<Form> box = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm");
+            Ui.WaitFor(() => box() != null && Their.Field<string>(box(), "msgbox_text").Contains(text), "the message " + text);
+            Ui.Call(() => box().Close());
+        }
     }
 }
