@@ -172,7 +172,7 @@ namespace NetMeetClient.Tests
             Ui.Call(() => Their.Field<TextBox>(logon, "txtIP").Text = "no such host");
             Ui.Post(() => logon.Logon());
             CloseMessage("UriFormatException");
-            Assert.True(Ui.Call(() => button.Enabled && logon.Cursor == Cursors.Default));
+            Ui.WaitFor(() => button.Enabled && logon.Cursor == Cursors.Default, "the logon button and cursor back", 3000);
 
             // From the socket's thread, as the server's refusal comes, with the cross-thread check on.
             Ui.Call(() => { button.Enabled = false; Control.CheckForIllegalCrossThreadCalls = true; });
