@@ -484,16 +484,9 @@ namespace GeneralLib
             try
             {
                 Excel.Worksheet oSheet = GetSheetByNum(sheetNum);
-                Object value2 = oSheet.UsedRange.Value2;
-                // A single used cell returns a scalar, which is put in a one-cell array based at 1
-                // as Value2's arrays are. A sheet with nothing in it yields null, and the method
-                // then returns null rather than an empty array.
-                Object[,] varr = value2 as Object[,];
-                if (varr == null && value2 != null)
-                {
-                    varr = (Object[,])Array.CreateInstance(typeof(Object), new[] { 1, 1 }, new[] { 1, 1 });
-                    varr[1, 1] = value2;
-                }
+                Object[,] varr = UsedRangeValue2(oSheet);
+                // A sheet with nothing in it yields null, and the method then returns null rather
+                // than an empty array.
                 if (varr != null)
                 {
                     int iLoX = varr.GetLowerBound(0);
@@ -519,6 +512,22 @@ namespace GeneralLib
                 SystemLog.WriterLog(ex, "");
                 return dataArray;
             }
+        }
+
+        /// <summary>
+        /// 工作表UsedRange的Value2: a single used cell gives its value alone, which is put in a
+        /// one-cell array based at 1 as Value2's arrays are; an empty sheet gives null.
+        /// </summary>
+        private static Object[,] UsedRangeValue2(Excel.Worksheet oSheet)
+        {
+            Object value2 = oSheet.UsedRange.Value2;
+            Object[,] varr = value2 as Object[,];
+            if (varr == null && value2 != null)
+            {
+                varr = (Object[,])Array.CreateInstance(typeof(Object), new[] { 1, 1 }, new[] { 1, 1 });
+                varr[1, 1] = value2;
+            }
+            return varr;
         }
 
         /// <summary>
@@ -890,14 +899,7 @@ namespace GeneralLib
             // GetSheetByName returns null for an unknown name, and then null is returned.
             var oSheet = GetSheetByName(sheetName);
             if (oSheet == null) return dataArray;
-            Object value2 = oSheet.UsedRange.Value2;
-            // A single used cell returns a scalar, put in a one-cell array as in ImportToSheetBySheetNum.
-            Object[,] varr = value2 as Object[,];
-            if (varr == null && value2 != null)
-            {
-                varr = (Object[,])Array.CreateInstance(typeof(Object), new[] { 1, 1 }, new[] { 1, 1 });
-                varr[1, 1] = value2;
-            }
+            Object[,] varr = UsedRangeValue2(oSheet);
             if (varr != null)
             {
                 int iLoX = varr.GetLowerBound(0);
