@@ -139,8 +139,10 @@ namespace NetMeetClient.Tests
         {
             VoteClient.ClientInit();
             int stateOnLogonAnswer = 0;
-            VoteClient.NClient.MessageReceived += value => stateOnLogonAnswer = VoteClient.ConnectState;
-            VoteClient.NClient.WebsocketError += e => stateOnLogonAnswer = VoteClient.ConnectState;
+            bool closed = false;
+            VoteClient.NClient.SessionClosed += () => closed = true;
+            VoteClient.NClient.MessageReceived += value => { if (stateOnLogonAnswer == 0) stateOnLogonAnswer = VoteClient.ConnectState; };
+            VoteClient.NClient.WebsocketError += e => { if (stateOnLogonAnswer == 0) stateOnLogonAnswer = VoteClient.ConnectState; };
             VoteClient.NClient.Setup("127.0.0.1", port, new List<KeyValuePair<string, string>>
             {
                 new KeyValuePair<string, string>("Name", "Meeting 2"),
@@ -149,6 +151,8 @@ namespace NetMeetClient.Tests
             Ui.Call(() => VoteClient.NClient.Open());
             Ui.WaitFor(() => stateOnLogonAnswer != 0, "the logon's answer");
             VoteClient.NClient.Close();
+            // Its late close would reset the shared state while the next logon's answer is read.
+            Ui.WaitFor(() => closed, "the socket to close");
             return stateOnLogonAnswer;
         }
 
