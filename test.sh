@@ -8,7 +8,7 @@ export MONO_IOMAP=all
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//')
 runner="${packages%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 log=$(mktemp)
-xvfb-run -a mono "$runner" tests/NetMeetClient.Tests/bin/Debug/net48/NetMeetClient.Tests.dll -noshadow -parallel none 2>&1 | tee "$log"
+xvfb-run -a -s "-screen 0 1280x1024x24 -noreset" mono "$runner" tests/NetMeetClient.Tests/bin/Debug/net48/NetMeetClient.Tests.dll -noshadow -parallel none 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
 total=$(grep -o 'Total: [0-9]*' "$log" | tail -1 | grep -o '[0-9]*')
 failed=$(grep -o 'Failed: [0-9]*' "$log" | tail -1 | grep -o '[0-9]*')
