@@ -13,7 +13,7 @@ namespace NetLib
             return JsonConvert.SerializeObject(value);
         }
 
-        public static T DisSerialize<T>(String value)
+        public static T Deserialize<T>(String value)
         {
             return JsonConvert.DeserializeObject<T>(value);
         }

@@ -230,7 +230,7 @@ namespace NetMeetClient
         {
             // The window is recreated only when the held instance is no longer usable, so one
             // chart window is reused.
-            if (!VoteClient.IsAvalibeForm(FmVoteChart)) FmVoteChart = new FrmVoteChart();
+            if (!VoteClient.IsAvailableForm(FmVoteChart)) FmVoteChart = new FrmVoteChart();
             FmVoteChart.Show();
             FmVoteChart.BringToFront();
             FmVoteChart.ShowChart();
@@ -238,7 +238,7 @@ namespace NetMeetClient
         //显示详情
         private void btnShowDetail_Click(object sender, EventArgs e)
         {
-            if (!VoteClient.IsAvalibeForm(FmVoteDetail)) FmVoteDetail = new FrmVoteDetail();
+            if (!VoteClient.IsAvailableForm(FmVoteDetail)) FmVoteDetail = new FrmVoteDetail();
             FmVoteDetail.Show();
             FmVoteDetail.BringToFront();
         }
@@ -280,7 +280,7 @@ namespace NetMeetClient
                 string txt = System.IO.File.ReadAllText(VoteDataFile);
                 // A file that deserialises to null falls through to the empty-dictionary line
                 // below.
-                DicVoteData = MyJson.DisSerialize<Dictionary<string, Dictionary<string, object>>>(txt);
+                DicVoteData = MyJson.Deserialize<Dictionary<string, Dictionary<string, object>>>(txt);
             }
             if (DicVoteData == null) DicVoteData = new Dictionary<string, Dictionary<string, object>>();
         }
@@ -306,7 +306,7 @@ namespace NetMeetClient
                 Dictionary<string, KeyData> keyPress = MyService.DeserializeObj<Dictionary<string, KeyData>>(pa2.Pa["GetKeyPress"].ToString());
 
                 // This value is computed but not read in the loop.
-                bool formIsOpen = VoteClient.IsAvalibeForm(FmVoteDetail);
+                bool formIsOpen = VoteClient.IsAvailableForm(FmVoteDetail);
                 foreach (var item in keyPress)
                 {
                     Dictionary<string, object> dicData = new Dictionary<string, object>();
@@ -336,12 +336,12 @@ namespace NetMeetClient
             else DicVoteData.Add(keyID, dicData);
 
             //分会场详情表
-            if (VoteClient.IsAvalibeForm(FmVoteDetail))
+            if (VoteClient.IsAvailableForm(FmVoteDetail))
             {
                 FmVoteDetail.AddData(dicData);
             }
             //分会场图表
-            if (VoteClient.IsAvalibeForm(FmVoteChart))
+            if (VoteClient.IsAvailableForm(FmVoteChart))
             {
                 FmVoteChart.ShowChart();
             }

@@ -96,7 +96,7 @@ namespace NetMeetClient
             this.rbtChartTypePie.TabStop = true;
             this.rbtChartTypePie.Text = "饼图";
             this.rbtChartTypePie.UseVisualStyleBackColor = true;
-            this.rbtChartTypePie.CheckedChanged += new System.EventHandler(this.rtbChartType_CheckedChanged);
+            this.rbtChartTypePie.CheckedChanged += new System.EventHandler(this.rbtChartType_CheckedChanged);
             // 
             // rbtChartTypeBar
             // 
@@ -108,7 +108,7 @@ namespace NetMeetClient
             this.rbtChartTypeBar.TabStop = true;
             this.rbtChartTypeBar.Text = "条形图";
             this.rbtChartTypeBar.UseVisualStyleBackColor = true;
-            this.rbtChartTypeBar.CheckedChanged += new System.EventHandler(this.rtbChartType_CheckedChanged);
+            this.rbtChartTypeBar.CheckedChanged += new System.EventHandler(this.rbtChartType_CheckedChanged);
             // 
             // rbtChartTypeColumn
             // 
@@ -121,7 +121,7 @@ namespace NetMeetClient
             this.rbtChartTypeColumn.TabStop = true;
             this.rbtChartTypeColumn.Text = "柱状图";
             this.rbtChartTypeColumn.UseVisualStyleBackColor = true;
-            this.rbtChartTypeColumn.CheckedChanged += new System.EventHandler(this.rtbChartType_CheckedChanged);
+            this.rbtChartTypeColumn.CheckedChanged += new System.EventHandler(this.rbtChartType_CheckedChanged);
             // 
             // btnClose
             // 

@@ -41,7 +41,7 @@ namespace NetMeetClient
             this.Close();
         }
 
-        private void rtbChartType_CheckedChanged(object sender, EventArgs e)
+        private void rbtChartType_CheckedChanged(object sender, EventArgs e)
         {
             this.ShowChart();
         }

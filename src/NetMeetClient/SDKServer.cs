@@ -11,14 +11,14 @@ namespace NetMeetClient
 {
     public class SDKServer
     {
-        public static MyService Servive = null;
+        public static MyService Service = null;
         /// <summary>
         /// Order matters: the service handle must exist before RefreshConnectState sends its first
         /// request.
         /// </summary>
         public static void InitServer()
         {
-            Servive = MyService.GetService(GetSevName());
+            Service = MyService.GetService(GetSevName());
             RunToolKit("RunBack");
             RefreshConnectState();
         }
@@ -52,7 +52,7 @@ namespace NetMeetClient
             String strID = GetBaseConnectOkIDs();
             bool isConnect = strID.Length > 0;
 
-            if (VoteClient.IsAvalibeForm(VoteClient.FmMeetMain))
+            if (VoteClient.IsAvailableForm(VoteClient.FmMeetMain))
             {
                 VoteClient.FmMeetMain.SetBaseConnectStatus(strID);
             }
@@ -77,7 +77,7 @@ namespace NetMeetClient
             {
                 if (Program.IsExitApp) return pr;
 
-                pr = Servive.Request(pa);
+                pr = Service.Request(pa);
             }
             catch (Exception ex)
             {
@@ -96,7 +96,7 @@ namespace NetMeetClient
 
                 Param pa = new Param();
                 pa.Pa.Add("ShowToolKit", "");
-                pr = Servive.Request(pa);
+                pr = Service.Request(pa);
             }
             catch (Exception ex)
             {
@@ -145,19 +145,19 @@ namespace NetMeetClient
             ServerRequest(pa);
         }
 
-        public static bool IsStartRunshAnswer = false;
+        public static bool IsStartRushAnswer = false;
         public static void RushAnswerStart()
         {
             Param pa = new Param();
             pa.Pa.Add("StartVote", "RushAnswer");
             ServerRequest(pa);
             // The flag is set even if the request failed, as ServerRequest swallows errors.
-            IsStartRunshAnswer = true;
+            IsStartRushAnswer = true;
         }
 
         public static void RushAnswerStop()
         {
-            IsStartRunshAnswer = false;
+            IsStartRushAnswer = false;
             Param pa = new Param();
             pa.Pa.Add("StartVote", "Stop");
             ServerRequest(pa);

@@ -95,13 +95,13 @@ namespace NetMeetClient
             }
         }
 
-        public static bool IsAvalibeForm(Form frm)
+        public static bool IsAvailableForm(Form frm)
         {
             return frm != null && !frm.IsDisposed;
         }
         public static bool IsVisibleForm(Form frm)
         {
-            return VoteClient.IsAvalibeForm(frm) && frm.Visible;
+            return VoteClient.IsAvailableForm(frm) && frm.Visible;
         }
         private static void NClient_WebsocketError(Exception e)
         {
@@ -124,7 +124,7 @@ namespace NetMeetClient
 
         private static void NClient_MessageReceived(String value)
         {
-            Dictionary<String, Object> rpa = MyJson.DisSerialize<Dictionary<String, Object>>(value);
+            Dictionary<String, Object> rpa = MyJson.Deserialize<Dictionary<String, Object>>(value);
 
             // One message may hold several keys; each block below runs on its own, in this order.
             if (rpa.ContainsKey(KeyLogon))
@@ -198,7 +198,7 @@ namespace NetMeetClient
 
             // Each answer goes through the main form, which also stores it in DicVoteData; with no
             // main form the answer is not shown.
-            if(rpa.ContainsKey("SendVoteAck") && IsAvalibeForm(FmMeetMain))
+            if(rpa.ContainsKey("SendVoteAck") && IsAvailableForm(FmMeetMain))
             {
                 Dictionary<String, Object> pa = new Dictionary<string, object>();
                 pa.Add("KeyID", rpa["KeyID"]);
@@ -285,7 +285,7 @@ namespace NetMeetClient
             {
                 String strRoster = File.ReadAllText(FileRoster);
                 // A file that parses to null falls through to an empty roster below.
-                DicRoster = MyJson.DisSerialize<Dictionary<String, List<String>>>(strRoster);
+                DicRoster = MyJson.Deserialize<Dictionary<String, List<String>>>(strRoster);
             }
             if (DicRoster == null) DicRoster = new Dictionary<string, List<string>>();
         }
@@ -329,7 +329,7 @@ namespace NetMeetClient
                 dicText.Add( key, i + "/" + key);
             }
 
-            if (VoteClient.IsAvalibeForm(FmMeetMain))
+            if (VoteClient.IsAvailableForm(FmMeetMain))
             {
                 foreach (KeyValuePair<String, Dictionary<string, object>> pair in FmMeetMain.DicVoteData)
                 {

@@ -12,7 +12,7 @@ namespace NetMeetClient.Tests
         public void StatusBar_ShowsBaseStation_WhileToolKitRuns_UntilToExitEndsIt()
         {
             Program.IsExitApp = false;
-            SDKServer.Servive = MyService.GetService(SDKServer.GetSevName());
+            SDKServer.Service = MyService.GetService(SDKServer.GetSevName());
             FrmMeetMain main = Ui.Call(() => new FrmMeetMain());
             VoteClient.FmMeetMain = main;
             ToolStripStatusLabel label = Their.Field<ToolStripStatusLabel>(main, "tssBaseConnectState");
