@@ -137,15 +137,15 @@ namespace GeneralLib
         /// <returns></returns>
         public Excel.Worksheet GetSheetByName(string SheetName)
         {
-            Excel.Worksheet IsheetRsult = null;
+            Excel.Worksheet sheet = null;
             try
             {
                 // The indexer throws for an unknown name. The exception is swallowed and null is
                 // returned, so callers must check for null.
-                IsheetRsult = (Excel.Worksheet)wb.Worksheets[SheetName];
+                sheet = (Excel.Worksheet)wb.Worksheets[SheetName];
             }
             catch { }
-            return IsheetRsult;
+            return sheet;
         }
 
         /// <summary>

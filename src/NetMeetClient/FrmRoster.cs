@@ -26,7 +26,7 @@ namespace NetMeetClient
             InitializeComponent();
         }
 
-        #region FmrEvent---------------------------------------
+        #region FormEvent---------------------------------------
 
         private void FrmRoster_Load(object sender, EventArgs e)
         {

@@ -50,11 +50,11 @@ namespace NetMeetClient
 
         internal static DialogResult ShowLogon()
         {
-            DialogResult rTage = DialogResult.None;
+            DialogResult result = DialogResult.None;
 
             FmLogon = new FrmLogon();
             FmLogon.ShowDialog();
-            rTage = FmLogon.DialogResult;
+            result = FmLogon.DialogResult;
             FmLogon = null;
 
             if (IsVisibleForm(FmMeetMain))
@@ -64,7 +64,7 @@ namespace NetMeetClient
                 FmMeetMain.ShowMeetConnect( mConnectState == 2);
             }
 
-            return rTage;
+            return result;
         }
 
         internal static int ConnectState
@@ -245,15 +245,15 @@ namespace NetMeetClient
             // An empty sheet, or a file that cannot be read, gives no grid and nothing is imported.
             if (vs == null) return iCnt;
             int iRows = vs.GetLength(0);
-            int ICols = vs.GetLength(1);
+            int iCols = vs.GetLength(1);
 
             DicRoster = new Dictionary<string, List<string>>();
-            if (iRows > 0 && ICols > 0)
+            if (iRows > 0 && iCols > 0)
             {
                 for (int row = 0; row < iRows; row++)
                 {
                     List<String> lstRow = new List<string>();
-                    for(int col = 0;col < ICols;col++)
+                    for(int col = 0;col < iCols;col++)
                     {
                         lstRow.Add(vs[row,col]);
                     }
