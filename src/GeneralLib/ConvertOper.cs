@@ -81,7 +81,7 @@ namespace GeneralLib
                 // Falls back to the integer form, so "1" is true and anything else unparsed, such
                 // as "2" or "", is false.
                 if(!bool.TryParse(StrValue, out i))
-                    i =(ToInt == 1) ? true : false;
+                    i = ToInt == 1;
                 return i;                   
             }
         }

@@ -770,7 +770,7 @@ namespace GeneralLib
         /// <param name="y">列</param>
         static public void FreezeSheet(Excel.Worksheet oSheet, int x, int y)
         {
-            var oRange = (Excel.Range)oSheet.Range[oSheet.Cells[x, y], oSheet.Cells[x, y]];
+            var oRange = oSheet.Range[oSheet.Cells[x, y], oSheet.Cells[x, y]];
             oRange.Select();
             // FreezePanes acts on the active window at the selected cell, so rows above x and
             // columns left of y are frozen. The sheet must be active for Select to succeed.
@@ -808,9 +808,9 @@ namespace GeneralLib
             try
             {
                 var oSheet = GetSheetByNum(sheetNum);
-                // LineStyle 1 is xlContinuous. The column and row autofit below applies to the
-                // whole used range, not just the bordered area.
-                oSheet.Range[oSheet.Cells[startX, startY], oSheet.Cells[endX, endY]].Cells.Borders.LineStyle = 1;
+                // The column and row autofit below applies to the whole used range, not just the
+                // bordered area.
+                oSheet.Range[oSheet.Cells[startX, startY], oSheet.Cells[endX, endY]].Cells.Borders.LineStyle = Excel.XlLineStyle.xlContinuous;
                 oSheet.UsedRange.ColumnWidth = 50;
                 oSheet.UsedRange.Columns.AutoFit();
                 oSheet.UsedRange.Rows.AutoFit();
@@ -882,7 +882,7 @@ namespace GeneralLib
             int i = 0;
             foreach (Excel.Worksheet dosheet in wb.Sheets)
             {
-                strList[i] = dosheet.Name.ToString();
+                strList[i] = dosheet.Name;
                 i++;
             }
             return strList;
@@ -1052,9 +1052,8 @@ namespace GeneralLib
                     else
                         oSheet.Name = name;
                 }
-                catch (Exception ex)
+                catch
                 {
-                    string s = ex.ToString();
                 }
             }
             catch (Exception ex)

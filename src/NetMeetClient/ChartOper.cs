@@ -93,7 +93,6 @@ namespace NetMeetClient
                 series.IsValueShownAsLabel = true;
                 series.ChartType = SeriesChartType.Column;
                 series["DrawingStyle"] = "Emboss";
-                series["DrawingStyle"] = "Emboss";
                 series["PointWidth"] = "0.5";
 
                 cha.Series.Add(series);

@@ -305,8 +305,6 @@ namespace NetMeetClient
             {
                 Dictionary<string, KeyData> keyPress = MyService.DeserializeObj<Dictionary<string, KeyData>>(pa2.Pa["GetKeyPress"].ToString());
 
-                // This value is computed but not read in the loop.
-                bool formIsOpen = VoteClient.IsAvailableForm(FmVoteDetail);
                 foreach (var item in keyPress)
                 {
                     Dictionary<string, object> dicData = new Dictionary<string, object>();

@@ -127,8 +127,7 @@ namespace NetMeetClient
                         }
                         catch (Exception ex)
                         {
-                            string errorinfo = "" + ex;
-                            MessageBox.Show(errorinfo);
+                            MessageBox.Show("" + ex);
                         }
                     }
             }

@@ -25,11 +25,7 @@ namespace NetMeetClient
        
         public static String GetSevName(bool reverse = false)
         {
-            String olName = "";
-
-            olName = "ToolKitArsSev";
-
-            return olName;
+            return "ToolKitArsSev";
         }
 
         /// <summary>
@@ -79,9 +75,8 @@ namespace NetMeetClient
 
                 pr = Service.Request(pa);
             }
-            catch (Exception ex)
+            catch
             {
-                String xx = ex.ToString();
             }
 
             return pr;
@@ -89,19 +84,16 @@ namespace NetMeetClient
 
         public static void ShowToolKit()
         {
-            Param pr = new Param();
             try
             {
                 if (Program.IsExitApp) return;
 
                 Param pa = new Param();
                 pa.Pa.Add("ShowToolKit", "");
-                pr = Service.Request(pa);
+                Service.Request(pa);
             }
-            catch (Exception ex)
+            catch
             {
-                String xx = ex.ToString();
-
                 // If the show request fails, the helper is started with RunBack Show; RunToolKit
                 // skips this when a process of that name exists.
                 RunToolKit("RunBack Show");

@@ -405,9 +405,8 @@ namespace NetMeetClient
                     file = openFileDialog.FileName;
                 }
             }
-            catch (Exception e)
+            catch
             {
-                String xx = e + "";
             }
 
             return file;
@@ -433,9 +432,8 @@ namespace NetMeetClient
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     file = saveFileDialog.FileName;
             }
-            catch (Exception e)
+            catch
             {
-                String xx = e + "";
             }
 
             return file;
